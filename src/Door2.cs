@@ -11,6 +11,7 @@ public class Door2 : MonoBehaviour {
 	private float m_Timer;
 
 	private bool m_IsOpening;
+	private bool m_CharacterInRange;
 	/// <summary>
 	/// Shared by every Door2 that sets it, so it reports whether any of them is animating.
 	/// </summary>
@@ -19,13 +20,15 @@ public class Door2 : MonoBehaviour {
 	virtual protected bool ShouldBeOpen()
 	{
 		var charPos = Character.Instance.transform.position;
+		bool inRange = Vector3.Distance(charPos, transform.position) < m_ActivationDistance;
 
 		// Entering range starts the opening once and pauses the character until the door is clear.
-		if(Vector3.Distance(charPos, transform.position) < m_ActivationDistance && !m_IsOpening)
+		if(inRange && !m_CharacterInRange && !m_IsOpening)
 		{
 		 	Character.Instance.Pause(m_CharacterPauseLength);
 			m_IsOpening = true;
 		}
+		m_CharacterInRange = inRange;
 
 		return m_IsOpening;
 	}
