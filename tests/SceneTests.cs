@@ -123,8 +123,8 @@ public class SceneTests {
 		Assert.True(Vector3.Distance(hatch.transform.position, Diver.transform.position) < 0.01f);
 		Assert.Equal(4, SubmarineScene.DoorFrame(hatch));
 
-		Run(Room(0), "wait 1");
-		Assert.True(Vector3.Distance(hatch.transform.position, Diver.transform.position) < 0.01f);
+		Run(Room(0));
+		Assert.All(Frames(1, () => Vector3.Distance(hatch.transform.position, Diver.transform.position)), d => Assert.True(d < 0.01f));
 
 		// The dive waits until he is back inside, then eases down; surfacing is at once.
 		Run(DIVE);
