@@ -215,8 +215,7 @@ public class SubmarineScene {
 
 	private static Animator Animated(string name, Transform parent)
 	{
-		var animator = Add<SpriteRenderer>(name, parent, 0, 0).gameObject.AddComponent<Animator>();
-		return animator;
+		return Add<SpriteRenderer>(name, parent, 0, 0).gameObject.AddComponent<Animator>();
 	}
 
 	/// <summary>

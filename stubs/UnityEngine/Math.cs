@@ -64,7 +64,7 @@ namespace UnityEngine
 		{
 			var gap = target - current;
 			float distance = gap.magnitude;
-			if(distance <= maxDistanceDelta || distance == 0)
+			if(distance <= maxDistanceDelta)
 				return target;
 			return current + gap * (maxDistanceDelta / distance);
 		}
@@ -178,7 +178,7 @@ namespace UnityEngine
 		/// <summary>The top is left out.</summary>
 		public static int Range(int min, int max)
 		{
-			return max <= min ? min : s_Random.Next(min, max);
+			return s_Random.Next(min, max);
 		}
 	}
 }

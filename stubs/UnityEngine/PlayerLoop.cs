@@ -93,7 +93,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None,
 		Space
 	}
 
