@@ -28,7 +28,7 @@ public class SceneTests {
 
 	private static string Speed(float speed)
 	{
-		return "click " + (SPEED_X + SPEED_WIDTH * speed) + " " + SPEED_Y;
+		return "click " + (int)System.Math.Round(SPEED_X + SPEED_WIDTH * speed) + " " + SPEED_Y;
 	}
 
 	private static string Room(int index, int dx = 0)
@@ -36,7 +36,7 @@ public class SceneTests {
 		return "click " + (ROOM_X[index] + dx) + " " + ROOM_Y;
 	}
 
-	/// <summary>Plays single frames until the condition holds, at most the given seconds.</summary>
+	/// <summary>Plays the given seconds a frame at a time, reading a value after each.</summary>
 	private List<T> Frames<T>(float seconds, System.Func<T> read)
 	{
 		var seen = new List<T>();
