@@ -33,8 +33,9 @@ public class SpeedObject : MonoBehaviour {
 			scale.x *= -1;
 		}
 
-		// Uses the previous base speed: if the sub outruns it, it enters from the other side.
-		if((m_BaseSpeed - Environment.Instance.SubSpeed) < 0)
+		// If the sub outruns its new speed, it enters from the other side; a flipped one
+		// already drifts the sub's way.
+		if(speed > 0 && (speed - Environment.Instance.SubSpeed) < 0)
 		{
 			pos.x *= -1;
 		}
