@@ -42,7 +42,7 @@ public class SpeedObjectManager : MonoBehaviour
 				obj.Init();
 				// First placement is spread across the whole width so the scene starts filled
 				// rather than empty.
-				float x = UnityEngine.Random.Range(0f - MonoBehaviourSingleton<Environment>.Instance.WorldWidth, MonoBehaviourSingleton<Environment>.Instance.WorldWidth);
+				float x = UnityEngine.Random.Range(-Environment.Instance.WorldWidth, Environment.Instance.WorldWidth);
 				obj.Spawn(x, UnityEngine.Random.Range(m_HeightRange.x, m_HeightRange.y), UnityEngine.Random.Range(m_SpeedRange.x, m_SpeedRange.y));
 			}
 		}
@@ -55,7 +55,7 @@ public class SpeedObjectManager : MonoBehaviour
 				if (!speedObject.IsSpawned)
 				{
 					// Respawns start at the positive world edge, not a random x.
-					speedObject.Spawn(MonoBehaviourSingleton<Environment>.Instance.WorldWidth, UnityEngine.Random.Range(m_HeightRange.x, m_HeightRange.y), UnityEngine.Random.Range(m_SpeedRange.x, m_SpeedRange.y));
+					speedObject.Spawn(Environment.Instance.WorldWidth, UnityEngine.Random.Range(m_HeightRange.x, m_HeightRange.y), UnityEngine.Random.Range(m_SpeedRange.x, m_SpeedRange.y));
 				}
 			}
 		}
@@ -69,10 +69,10 @@ public class SpeedObjectManager : MonoBehaviour
 	{
 		// Overwrites the inspector value, so clouds always reach the sky height and fish always
 		// start at the water depth.
-		m_CloudData.m_HeightRange.y = MonoBehaviourSingleton<Environment>.Instance.SkyHeight;
-		m_FishData.m_HeightRange.x = MonoBehaviourSingleton<Environment>.Instance.WaterDepth;
-		m_CloudData.Init(base.transform);
-		m_FishData.Init(base.transform);
+		m_CloudData.m_HeightRange.y = Environment.Instance.SkyHeight;
+		m_FishData.m_HeightRange.x = Environment.Instance.WaterDepth;
+		m_CloudData.Init(transform);
+		m_FishData.Init(transform);
 	}
 
 	private void Update()

@@ -56,7 +56,7 @@ public class Wake : MonoBehaviour
 				m_Timer = 1f;
 			}
 			((SpriteRenderer)m_Moving.renderer).color = new Color(1f, 1f, 1f, m_Timer * m_TransparencyMul);
-			Vector3 vector = Vector3.right * MonoBehaviourSingleton<Environment>.Instance.Speed + Vector3.down * 0.1f;
+			Vector3 vector = Vector3.right * Environment.Instance.Speed + Vector3.down * 0.1f;
 			// At timer 1 the offset is zero; at timer 0.25 it is three quarters of the full drift.
 			vector *= 1f - m_Timer;
 			m_Moving.transform.localPosition = m_MoveStart + vector;
