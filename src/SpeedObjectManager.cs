@@ -36,8 +36,7 @@ public class SpeedObjectManager : MonoBehaviour
 					num++;
 				}
 			}
-			SpeedObject[] instances = m_Instances;
-			foreach (SpeedObject obj in instances)
+			foreach (SpeedObject obj in m_Instances)
 			{
 				obj.Init();
 				// First placement is spread across the whole width so the scene starts filled
@@ -49,8 +48,7 @@ public class SpeedObjectManager : MonoBehaviour
 
 		public void Update()
 		{
-			SpeedObject[] instances = m_Instances;
-			foreach (SpeedObject speedObject in instances)
+			foreach (SpeedObject speedObject in m_Instances)
 			{
 				if (!speedObject.IsSpawned)
 				{

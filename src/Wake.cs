@@ -14,8 +14,7 @@ public class Wake : MonoBehaviour
 
 	public void SetVisible(bool visible)
 	{
-		Animator[] animators = m_Animators;
-		foreach (Animator animator in animators)
+		foreach (Animator animator in m_Animators)
 		{
 			animator.renderer.enabled = visible;
 		}
@@ -32,8 +31,7 @@ public class Wake : MonoBehaviour
 
 	private void Start()
 	{
-		Animator[] animators = m_Animators;
-		foreach (Animator animator in animators)
+		foreach (Animator animator in m_Animators)
 		{
 			// Random speeds from 0.9 to 1.1 keep copies of the same wake out of step.
 			animator.speed = Random.Range(0.9f, 1.1f);
@@ -62,8 +60,7 @@ public class Wake : MonoBehaviour
 			m_Moving.transform.localPosition = m_MoveStart + vector;
 			m_Moving.transform.localScale = Vector3.one * m_Timer;
 		}
-		Animator[] animators = m_Animators;
-		foreach (Animator animator in animators)
+		foreach (Animator animator in m_Animators)
 		{
 			((SpriteRenderer)animator.renderer).color = new Color(1f, 1f, 1f, m_TransparencyMul);
 		}
