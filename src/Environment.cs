@@ -65,8 +65,8 @@ public class Environment : MonoBehaviourSingleton<Environment> {
 		// Fixes the visible world width; the size shrinks as the aspect widens.
 		m_MainCamera.orthographicSize = m_WorldWidth / m_MainCamera.aspect;
 
-		var camTransform = m_MainCamera.transform.position;
-		float topScreen = camTransform.y + m_MainCamera.orthographicSize;
+		var camPos = m_MainCamera.transform.position;
+		float topScreen = camPos.y + m_MainCamera.orthographicSize;
 		float waterLine = m_WaterSprite.bounds.max.y;
 
 		// Double the gap between the water line and the top of the screen, so full depth lifts the

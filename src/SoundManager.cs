@@ -25,15 +25,15 @@ public class SoundManager : MonoBehaviourSingleton<SoundManager> {
 	{
 		if(m_PositionParameter != null)
 		{
-			const float sumOut = -0.3f;
+			const float centre = -0.3f;
 			const float width = 7.8f;
 			
-			// Maps x across a 7.8-unit span shifted 0.3 right: x = -4.2 gives 0, x = 3.6 gives
+			// Maps x across a 7.8-unit span centred on -0.3: x = -4.2 gives 0, x = 3.6 gives
 			// 100.
 			const float posMultiplier = 100 / width;
 			
 			float xPos = position.x;
-			xPos += -sumOut + width * 0.5f;
+			xPos += -centre + width * 0.5f;
 			xPos *= posMultiplier;
 			
 			m_PositionParameter.setValue(Mathf.Clamp(xPos, 0, 100));

@@ -25,15 +25,15 @@ public class SpeedObjectManager : MonoBehaviour
 			// One slot per prefab copy, so two prefabs with a repeat count of 3 give six
 			// instances.
 			m_Instances = new SpeedObject[m_Prefabs.Length * m_RepeatCount];
-			int num = 0;
+			int index = 0;
 			for (int i = 0; i < m_Prefabs.Length; i++)
 			{
 				for (int j = 0; j < m_RepeatCount; j++)
 				{
 					GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(m_Prefabs[i].gameObject);
 					gameObject.transform.parent = parent;
-					m_Instances[num] = gameObject.GetComponent<SpeedObject>();
-					num++;
+					m_Instances[index] = gameObject.GetComponent<SpeedObject>();
+					index++;
 				}
 			}
 			foreach (SpeedObject obj in m_Instances)

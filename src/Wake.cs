@@ -54,10 +54,10 @@ public class Wake : MonoBehaviour
 				m_Timer = 1f;
 			}
 			((SpriteRenderer)m_Moving.renderer).color = new Color(1f, 1f, 1f, m_Timer * m_TransparencyMul);
-			Vector3 vector = Vector3.right * Environment.Instance.Speed + Vector3.down * 0.1f;
+			Vector3 drift = Vector3.right * Environment.Instance.Speed + Vector3.down * 0.1f;
 			// At timer 1 the offset is zero; at timer 0.25 it is three quarters of the full drift.
-			vector *= 1f - m_Timer;
-			m_Moving.transform.localPosition = m_MoveStart + vector;
+			drift *= 1f - m_Timer;
+			m_Moving.transform.localPosition = m_MoveStart + drift;
 			m_Moving.transform.localScale = Vector3.one * m_Timer;
 		}
 		foreach (Animator animator in m_Animators)

@@ -12,10 +12,10 @@ public class WakeGroup : MonoBehaviour
 	{
 		// Picks one wake by speed; with four wakes, speed 0.6 selects index 2, and speeds of 1 or
 		// more clamp to the last.
-		int num = Mathf.Min(m_Wakes.Length - 1, Mathf.FloorToInt(Environment.Instance.Speed * m_Wakes.Length));
+		int visibleIndex = Mathf.Min(m_Wakes.Length - 1, Mathf.FloorToInt(Environment.Instance.Speed * m_Wakes.Length));
 		for (int i = 0; i < m_Wakes.Length; i++)
 		{
-			m_Wakes[i].SetVisible(i == num);
+			m_Wakes[i].SetVisible(i == visibleIndex);
 			m_Wakes[i].SetTransparency(m_TransparencyMul);
 		}
 		// Fades wakes in only at the surface and out at any nonzero depth.
